@@ -1,0 +1,15 @@
+using UnityEngine;
+
+using GoogleMobileAds.Common;
+
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Screen edge where a banner is anchored.
+    /// </summary>
+    public enum AdPosition
+    {
+        Top,
+        Bottom
+    }
+}
