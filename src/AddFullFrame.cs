@@ -723,7 +723,7 @@ public class AddFullFrame : MonoBehaviour, GoogleCallBack
             {
                 if (mBannerClickurl.EndsWith("_elnonor"))
                 {
-                    mBannerClickurl = mImageClickUrlDownLoded.Substring(0, mImageClickUrlDownLoded.Length - 5);
+                    mBannerClickurl = mImageClickUrlDownLoded.Substring(0, mImageClickUrlDownLoded.Length - 8);
                     Application.OpenURL(mBannerClickurl);
                 }
                 else if (mBannerClickurl.EndsWith("_call"))

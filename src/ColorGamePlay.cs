@@ -612,7 +612,7 @@ public class ColorGamePlay : MonoBehaviour {
 			// after its delay, which sets the speed of the matching cat animation.
 			if(_mSoundCounter < 2 && audio.isPlaying)
 			{
-				StartCoroutine("UpdateSantaStartingFrame",	0.105f);
+				StartCoroutine("UpdateBellSantaFrame",	0.105f);
 			}
 			else if(_mSoundCounter >= 2 && audio.isPlaying)
 			{

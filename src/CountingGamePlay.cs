@@ -356,7 +356,7 @@ public class CountingGamePlay : MonoBehaviour
         {
             isFirstTime = true;
         }
-        _mShapeFrameCounter = 0;
+        mNoAnimationCounter = 0;
     }
     public void DrawButtons()
     {

@@ -109,11 +109,11 @@ public class ElnonorUtilityAndroid {
     //Share game with other.
     public static void ShareApUrl(MonoBehaviour aMonoBehavior)
     {
-        // The flag blocks a second share while one is running. StartCoroutine by name looks the
-        // method up on aMonoBehavior, not on this static class.
+        // The flag blocks a second share while one is running. The routine is this class's own,
+        // so it is started itself on aMonoBehavior.
         if (!mIsProcessing)
         {
-            aMonoBehavior.StartCoroutine("ShareAppUrlHandler");
+            aMonoBehavior.StartCoroutine(ShareAppUrlHandler());
         }
     }
 

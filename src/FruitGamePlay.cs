@@ -585,7 +585,7 @@ public class FruitGamePlay : MonoBehaviour
 			// or idle.
 			if(_mSoundCounter<2 &&audio.isPlaying)
 			{
-				StartCoroutine( "UpdateSantaStartingFrame", 0.105f );
+				StartCoroutine( "UpdateBellSantaFrame", 0.105f );
 			}
 			else if(_mSoundCounter>=2 &&audio.isPlaying)
 			{

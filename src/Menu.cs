@@ -62,9 +62,7 @@ public class Menu : MonoBehaviour
 		mButtonSoundOk = new GuiButton("Menu/Popup/yes", "Menu/Popup/yesp",  0, 0, BUTTON_ID_OK);
         mButtonSoundNo = new GuiButton("Menu/Popup/no",  "Menu/Popup/nop",   0, 0, BUTTON_ID_NO);
         
-        // The Ok button's X goes through Scale.SetY while No uses SetX, so the two buttons scale
-        // differently on non-matching aspect ratios.
-        mButtonSoundOk.X = _RectPopup.x + Scale.SetY(62);
+        mButtonSoundOk.X = _RectPopup.x + Scale.SetX(62);
         mButtonSoundOk.Y = _RectPopup.y + Scale.SetY(202);
         
         mButtonSoundNo.X = _RectPopup.x + Scale.SetX(311);

@@ -602,7 +602,7 @@ public class ShapeGamePlay : MonoBehaviour
             //NOTE : Animate Santa Mouth
             if (_mSoundCounter < 2 && this.audio.isPlaying)
             {
-                StartCoroutine("UpdateSantaStartingFrame", 0.04f);
+                StartCoroutine("UpdateBellSantaFrame", 0.04f);
             }
             else if (_mSoundCounter >= 2 && this.audio.isPlaying)
             {

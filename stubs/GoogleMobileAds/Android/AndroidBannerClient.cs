@@ -30,7 +30,7 @@ namespace GoogleMobileAds.Android
         {
             if (!shown)
             {
-                Debug.Log("[google ads] banner " + position + " shown");
+                Debug.Log("Google ads: banner " + position + " shown");
             }
             shown = true;
         }
@@ -39,7 +39,7 @@ namespace GoogleMobileAds.Android
         {
             if (shown)
             {
-                Debug.Log("[google ads] banner " + position + " hidden");
+                Debug.Log("Google ads: banner " + position + " hidden");
             }
             shown = false;
         }

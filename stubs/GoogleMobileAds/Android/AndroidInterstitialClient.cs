@@ -23,7 +23,7 @@ namespace GoogleMobileAds.Android
         public void LoadAd(AdRequest request)
         {
             loaded = true;
-            Debug.Log("[google ads] interstitial loaded");
+            Debug.Log("Google ads: interstitial loaded");
             listener.FireAdLoaded();
         }
 
@@ -35,7 +35,7 @@ namespace GoogleMobileAds.Android
         public void ShowInterstitial()
         {
             loaded = false;
-            Debug.Log("[google ads] interstitial shown, then closed");
+            Debug.Log("Google ads: interstitial shown, then closed");
             listener.FireAdOpened();
             listener.FireAdClosed();
         }
