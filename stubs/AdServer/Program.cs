@@ -1,5 +1,6 @@
-// Stand-in of the game's in-house ad server: "AdServer [--port N]" serves until stdin closes or Ctrl+C.
+// Stand-in of the game's in-house ad server: "AdServer [--port N]" serves until Ctrl+C or kill (SIGTERM), so it can run in the background.
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace AdServer
@@ -22,9 +23,7 @@ namespace AdServer
 
             ManualResetEvent done = new ManualResetEvent(false);
             Console.CancelKeyPress += delegate (object sender, ConsoleCancelEventArgs e) { e.Cancel = true; done.Set(); };
-            Thread stdin = new Thread(delegate () { while (Console.In.ReadLine() != null) { } done.Set(); });
-            stdin.IsBackground = true;
-            stdin.Start();
+            using PosixSignalRegistration term = PosixSignalRegistration.Create(PosixSignal.SIGTERM, delegate (PosixSignalContext c) { c.Cancel = true; done.Set(); });
 
             done.WaitOne();
             server.Stop();

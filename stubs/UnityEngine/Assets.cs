@@ -10,8 +10,6 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        ARGB32 = 5,
-        RGBA32 = 4,
         DXT1 = 10
     }
 

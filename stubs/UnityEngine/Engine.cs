@@ -47,8 +47,6 @@ namespace UnityEngine.StandIn
         // Builds the named scene's objects; false when the scene holds none of this code's scripts.
         public static Func<string, bool> SceneBuilder;
 
-        public static string LoadedLevel { get; private set; }
-
         // What the last frame's OnGUI calls drew.
         public static IReadOnlyList<DrawCall> DrawList { get; private set; } = new List<DrawCall>();
 
@@ -69,7 +67,6 @@ namespace UnityEngine.StandIn
             objects.Clear();
             routines.Clear();
             pendingLevel = null;
-            LoadedLevel = null;
             DrawList = new List<DrawCall>();
             Time.time = 0f;
             frame = 0;
@@ -85,7 +82,6 @@ namespace UnityEngine.StandIn
             objects.RemoveAll(o => o.destroyed);
             routines.RemoveAll(r => r.owner.gameObject.destroyed);
             int first = objects.Count;
-            LoadedLevel = name;
             Print("[scene] " + name);
             if (SceneBuilder == null || !SceneBuilder(name))
             {

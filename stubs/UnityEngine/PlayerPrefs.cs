@@ -79,11 +79,5 @@ namespace UnityEngine
         {
             Set(key, value);
         }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            File.Delete(path);
-        }
     }
 }

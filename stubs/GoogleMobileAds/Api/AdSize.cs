@@ -5,13 +5,13 @@ namespace GoogleMobileAds.Api
     {
         public static readonly AdSize Banner = new AdSize(320, 50);
 
+        private readonly int width;
+        private readonly int height;
+
         public AdSize(int width, int height)
         {
-            Width = width;
-            Height = height;
+            this.width = width;
+            this.height = height;
         }
-
-        public int Width { get; private set; }
-        public int Height { get; private set; }
     }
 }
