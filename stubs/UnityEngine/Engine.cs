@@ -220,7 +220,7 @@ namespace UnityEngine.StandIn
         }
 
         // Normal pass: yield null next frame, WaitForSeconds once its time has passed, a WWW once
-        // it is done (its download is awaited here), another coroutine once it has ended.
+        // it is done (its download is awaited here).
         static void Resume(bool endOfFrame)
         {
             foreach (Coroutine c in routines.ToList())
@@ -232,10 +232,6 @@ namespace UnityEngine.StandIn
                 if (!endOfFrame)
                 {
                     if (c.yieldFrame >= frame || Time.time < c.resumeAt)
-                    {
-                        continue;
-                    }
-                    if (c.waitFor is Coroutine other && !other.done)
                     {
                         continue;
                     }
