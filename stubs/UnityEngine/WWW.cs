@@ -41,11 +41,6 @@ namespace UnityEngine
 
         public string url { get; private set; }
 
-        public bool isDone
-        {
-            get { return task.IsCompleted; }
-        }
-
         public string error
         {
             get { WaitDone(); return failure; }
