@@ -14,7 +14,7 @@ namespace UnityEngine
         // Kept across Application.LoadLevel.
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            GameObject go = target as GameObject;
             if (go != null)
             {
                 go.keepOnLoad = true;
@@ -116,11 +116,6 @@ namespace UnityEngine
             return Engine.StartRoutine(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
         // Finds the method by name on this behaviour; when there is none, nothing runs and an
         // error is printed, as in Unity.
         public Coroutine StartCoroutine(string methodName, object value)
@@ -131,8 +126,7 @@ namespace UnityEngine
                 Engine.Print("[error] Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
-            return Engine.StartRoutine(this, (IEnumerator)method.Invoke(this, args), methodName);
+            return Engine.StartRoutine(this, (IEnumerator)method.Invoke(this, new[] { value }), methodName);
         }
 
         // Stops every routine of this behaviour started under that name.

@@ -65,11 +65,6 @@ namespace UnityEngine
             Set(key, value);
         }
 
-        public static string GetString(string key)
-        {
-            return GetString(key, string.Empty);
-        }
-
         public static string GetString(string key, string defaultValue)
         {
             return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;

@@ -13,7 +13,6 @@ namespace zneGIF
         public enum STATUS
         {
             NONE,
-            LOADING,
             DONE
         }
 
@@ -35,7 +34,6 @@ namespace zneGIF
 
         internal IEnumerator Load(WWW www)
         {
-            mStatus = STATUS.LOADING;
             yield return www;
             mError = www.error;
             if (mError == null)

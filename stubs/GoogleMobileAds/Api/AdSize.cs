@@ -3,15 +3,6 @@ namespace GoogleMobileAds.Api
 {
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-
-        private readonly int width;
-        private readonly int height;
-
-        public AdSize(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public static readonly AdSize Banner = new AdSize();
     }
 }
