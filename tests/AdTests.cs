@@ -8,8 +8,8 @@ using Xunit;
 namespace Tests
 {
     // Job 11: the in-house full-screen ad (AddFullFrame) against the ad server stand-in, which the
-    // game reaches through http_proxy. The stand-in answers ad count % 4: 0 "_elnonor" + PNG,
-    // 1 "_call" + PNG, 2 "_SMS" + GIF, 3 plain click + "mmittag" image.
+    // game reaches through http_proxy. A fresh stand-in answers its ads in turn, one a request:
+    // 0 "_elnonor" + PNG, 1 "_call" + PNG, 2 "_SMS" + GIF, 3 plain click + "mmittag" image, then 0 again.
     public class AdTests
     {
         const string Png = "http://www.ads.example/ads/banner.png";
@@ -56,20 +56,19 @@ namespace Tests
             return run.Output.Split('\n').Last(l => l.StartsWith("[scene] ")).Trim();
         }
 
-        // A fresh start into the colour lesson, whose start asks for ad number `count`.
-        static GameRun Lesson(int count)
+        // A fresh start into the colour lesson, whose start asks the stand-in for the next ad.
+        static GameRun Lesson()
         {
             GameRun run = new GameRun();
-            InitializeAddHandler.addFetchingCount = count;
             run.ToMenu().ToLesson(660, 155).Do("wait 1");
             Assert.Equal("[scene] ColorClass", Scene(run));
             return run;
         }
 
         // The 12 colours, then one Right more: the frame is up.
-        static GameRun FrameUp(int count)
+        static GameRun FrameUp()
         {
-            GameRun run = Lesson(count);
+            GameRun run = Lesson();
             for (int i = 0; i < 13; i++)
             {
                 run.Do(Right, "wait 0.3");
@@ -103,7 +102,7 @@ namespace Tests
             WithStandIn(server =>
             {
                 SetLists(new string[0], new string[0]);
-                GameRun run = FrameUp(0);
+                GameRun run = FrameUp();
 
                 // The banner request with the device fields, then the PNG it names.
                 string[] got = Requests(server);
@@ -141,13 +140,19 @@ namespace Tests
         {
             WithStandIn(server =>
             {
+                // Ads 0 to 2 go to three starts before.
+                for (int i = 0; i < 3; i++)
+                {
+                    Lesson();
+                }
                 string longClick = "http://www.old.example/click/more/than/thirty/characters";
                 SetLists(new[] { longClick, "tel1" }, new[] { "img1", "img2" });
 
                 // Ad 3: "shown URL" + "mmittag" + "download URL". The request carries the last
                 // two click URLs (length, last 30 characters) and image URLs.
-                GameRun run = Lesson(3);
-                string[] got = Requests(server);
+                int asked = Requests(server).Length;
+                Lesson();
+                string[] got = Requests(server).Skip(asked).ToArray();
                 Assert.Contains("&length1=" + longClick.Length + "&clickurl1=" + WWW.EscapeURL(longClick.Substring(longClick.Length - 30))
                     + "&length2=4&clickurl2=tel1", got[0]);
                 Assert.Contains("&imageurl1=img1&imageurl2=img2", got[0]);
@@ -156,10 +161,11 @@ namespace Tests
                 Assert.Equal(new[] { Png, Png }, got.Skip(1));
                 Assert.Equal(Png, AddFullFrame.TextureFrameBanner.name);
 
-                // Ad 0, plain: the click URL is kept as sent (the ending is cut only at a tap),
+                // Ad 0 again, plain: the click URL is kept as sent (the ending is cut only at a tap),
                 // one image fetched; the lists keep the newest two.
-                Lesson(0);
-                got = Requests(server).Skip(got.Length).ToArray();
+                asked = Requests(server).Length;
+                Lesson();
+                got = Requests(server).Skip(asked).ToArray();
                 Assert.Contains("&length1=37&clickurl1=" + WWW.EscapeURL("www.ads.example/UC.ASPX?type=9"), got[0]);
                 Assert.Equal(new[] { "http://www.ads.example/UC.ASPX?type=7_elnonor", "http://www.ads.example/UC.ASPX?type=9" }, InitializeAddHandler._WrapperAddTargetUrl);
                 Assert.Equal(new[] { Png, Png }, InitializeAddHandler._WrapperAddImageUrl);
@@ -175,14 +181,15 @@ namespace Tests
             {
                 SetLists(new string[0], new string[0]);
 
-                // Ad 1 "5550100_call": tel://, then back closes the frame.
-                GameRun run = FrameUp(1);
+                // Ad 0 goes to a first start; ad 1 "5550100_call": tel://, then back closes the frame.
+                Lesson();
+                GameRun run = FrameUp();
                 Opens(run, "tel://5550100");
                 run.Do("back");
                 FrameClosedLessonGoesOn(run);
 
                 // Ad 2 "5550100#_#Hello_SMS" with a GIF banner, decoded and animated frame by frame.
-                run = FrameUp(2);
+                run = FrameUp();
                 HashSet<string> shown = new HashSet<string>();
                 for (int i = 0; i < 15; i++)
                 {
@@ -192,14 +199,15 @@ namespace Tests
                 Assert.Equal(new[] { Gif + "#1", Gif + "#2" }, shown.OrderBy(t => t));
                 Opens(run, "sms: 5550100");
 
-                // A resume after the GIF ad: the default banner, and a new request (ad 3).
+                // A resume after the GIF ad: the default banner, and a new request that gets ad 3.
                 int asked = Requests(server).Length;
                 run.Do("pause", "resume", "wait 0.02");
                 Assert.Contains("Add/baner", run.Drawn);
                 string again = Requests(server)[asked];
-                Assert.Contains("&count=3&", again);
+                Assert.Contains("&count=1&", again);
                 Assert.Contains("&clickurl1=" + WWW.EscapeURL("5550100#_#Hello_SMS"), again);
                 run.Do("wait 0.1");
+                Assert.Equal("http://www.ads.example/UC.ASPX?type=9", InitializeAddHandler._WrapperAddTargetUrl[0]);
                 Assert.Contains(Png, run.Drawn);
             });
         }

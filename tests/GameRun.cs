@@ -29,6 +29,7 @@ namespace Tests
             GameModel.mFrameAdShow = false;
             InitializeAddHandler.mIsApplicationFullVersion = false;
             InitializeAddHandler._isAddRequestFromGoogle = false;
+            InitializeAddHandler.addFetchingCount = 0;
             AddFullFrame.TextureFrameBanner = null;
             Host = new Host(width, height);
         }

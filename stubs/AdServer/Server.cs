@@ -21,6 +21,7 @@ namespace AdServer
         };
 
         readonly int requestedPort;
+        int adsAnswered;
         TcpListener listener;
         Thread acceptThread;
         volatile bool running;
@@ -104,14 +105,13 @@ namespace AdServer
                 int slash = path.IndexOf('/', scheme + 3);
                 path = slash >= 0 ? path.Substring(slash) : "/";
             }
-            string query = "";
             int mark = path.IndexOf('?');
-            if (mark >= 0) { query = path.Substring(mark + 1); path = path.Substring(0, mark); }
+            if (mark >= 0) path = path.Substring(0, mark);
 
             if (path == "/adsserver/android/get_largebanner_android.aspx")
             {
-                int ad = CountOf(query) % 4;
-                if (ad < 0) ad += 4;
+                // The ads in turn, by the number of ad requests answered so far.
+                int ad = (Interlocked.Increment(ref adsAnswered) - 1) % 4;
                 Send(stream, 200, "OK", "text/plain", Encoding.ASCII.GetBytes(Ads[ad, 0] + "<br/>" + Ads[ad, 1]));
             }
             else if (path == "/ads/banner.png" || path == "/ads/banner.gif")
@@ -123,16 +123,6 @@ namespace AdServer
             {
                 Send(stream, 404, "Not Found", "text/plain", Encoding.ASCII.GetBytes("not found: " + path));
             }
-        }
-
-        static int CountOf(string query)
-        {
-            foreach (string pair in query.Split('&'))
-            {
-                int n;
-                if (pair.StartsWith("count=") && int.TryParse(pair.Substring(6), out n)) return n;
-            }
-            return 0;
         }
 
         static void Send(NetworkStream stream, int code, string reason, string type, byte[] body)
