@@ -497,13 +497,16 @@ public class ColorGamePlay : MonoBehaviour {
 			HandleInput();
 			
 			
-			// With sound on, the end of the welcome clip is what starts colour 0. The counter goes
-			// from 1 to 2 here.
+			// With sound on, the end of the welcome clip plays the starter clip (counter 0 to 1),
+			// and the end of the starter clip starts colour 0 (counter 1 to 2).
 			if(audio.isPlaying == false && GameModel._isSoundEnabled == true)
 			{
 				switch(_mSoundCounter)
 				{
 				case 0:
+					audio.clip			= _Starter_Sound;
+					_mSoundCounter++;
+					audio.Play();
 					break;
 				
 				case 1:

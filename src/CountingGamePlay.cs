@@ -445,13 +445,16 @@ public class CountingGamePlay : MonoBehaviour
                 StartCoroutine("StartTeaching", 2f);
             }
             HandleInput();
-            // With sound on, the intro ends when the audio stops. Counter 1 then plays the first
-            // number, and the counter becomes 2. Counter 0 waits.
+            // With sound on, counter 0 plays the starter clip and becomes 1. When it stops,
+            // counter 1 plays the first number, and the counter becomes 2.
             if (!audio.isPlaying && GameModel._isSoundEnabled)
             {
                 switch (_mSoundCounter)
                 {
                     case 0:
+                        audio.clip = _Starter_Sound;
+                        _mSoundCounter++;
+                        audio.Play();
                         break;
                     case 1:
                         audio.clip = _Alphabets_Sound[_mSoundCounter - 1];

@@ -491,13 +491,17 @@ public class FruitGamePlay : MonoBehaviour
 			
 			HandleInput();
 			
-			// With sound on, the starter state waits for the welcome clip to end and then plays
-			// the first letter without a button press.
+			// With sound on, the end of the welcome clip plays the starter clip, and the end of
+			// that plays the first letter without a button press.
 			if(!audio.isPlaying && GameModel._isSoundEnabled)
 			{
 				switch(_mSoundCounter)
 				{
-				case 0 		: break;
+				case 0 		:
+					audio.clip	=_Starter_Sound;
+					_mSoundCounter ++;
+					audio.Play();
+					break;
 				case 1 		: 
 					audio.clip	=_Alphabets_Sound[_mSoundCounter-1];
 					mAlphabetsOnBoard_ID =_mSoundCounter-1;

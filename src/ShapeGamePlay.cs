@@ -496,6 +496,9 @@ public class ShapeGamePlay : MonoBehaviour
                 {
                     //NOTE :1st time
                     case 0:
+                        this.audio.clip = _Starter_Sound;
+                        _mSoundCounter++;
+                        this.audio.Play();
                         break;
 
                     //NOTE : 2nd time

@@ -34,7 +34,10 @@ namespace Tests
             GameRun run = Lesson(660, 155);
             Assert.Contains("[audio] play welcome (ColorClass)", run.Output);
             Assert.Contains("GamePlay/ColorClass/title", run.Drawn);
-            run.Do("wait 3", Right);
+            // The welcome (3 s) hands on to the starter (2 s), and that to the first colour.
+            run.Do("wait 3");
+            Assert.EndsWith("[audio] play starter (ColorClass)" + NL, run.Output);
+            run.Do("wait 2.1");
             Spoke(run, "color 1", "ColorClass", "Colors/1");
             run.Do(Right);
             Spoke(run, "color 2", "ColorClass", "Colors/2");
@@ -102,6 +105,7 @@ namespace Tests
         {
             GameRun run = Lesson(400, 155);
             Assert.Contains("GamePlay/CountingClass/title", run.Drawn);
+            Assert.Contains("[audio] play starter (CountingClass)", run.Output);
             run.Do(Right);
             Spoke(run, "number 1", "CountingClass", "Counting/1");
             Assert.Contains("GamePlay/CountingClass/NoFrames/1/1 (1)", run.Drawn);
@@ -145,7 +149,9 @@ namespace Tests
             GameRun run = Lesson(400, 355);
             Assert.Contains("[audio] play welcome (ShapeClass)", run.Output);
             Assert.Contains("GamePlay/ShapeClass/title", run.Drawn);
-            run.Do("wait 3", Right, Right);
+            run.Do("wait 5.2");
+            Spoke(run, "shape 1", "ShapeClass", "Text/a");
+            run.Do(Right);
             Spoke(run, "shape 2", "ShapeClass", "Text/b");
             string frame = run.Drawn.Single(d => d.StartsWith("GamePlay/ShapeClass/Shapes/"));
             Assert.StartsWith("GamePlay/ShapeClass/Shapes/2/", frame);
