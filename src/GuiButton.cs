@@ -68,10 +68,18 @@ public class GuiButton{
 
     public GuiButton(Texture2D normal, Texture2D pressed, Rect rect, int buttonId)
     {
+        _ButtonNormal = normal;
+        _ButtonPressed = pressed;
+        ButtonId = buttonId;
+        _RectButton = rect;
     }
 
     public GuiButton(Texture2D normal, Texture2D pressed, float x, float y, float width, float height, int buttonId)
     {
+        _ButtonNormal = normal;
+        _ButtonPressed = pressed;
+        ButtonId = buttonId;
+        _RectButton = new Rect(Scale.SetX(x), Scale.SetY(y), Scale.SetX(width), Scale.SetY(height));
     }
 
     /// <summary>
@@ -116,14 +124,11 @@ public class GuiButton{
             _RectButton = new Rect(Scale.SetX(x), Scale.SetY(y), width, width);
         }
     }
-    /// <summary>
-    /// The x and y arguments are not used; the rect stays empty until set through the properties.
-    /// </summary>
     public GuiButton(Texture2D normal,float x, float y , int buttonId)
     {
         _ButtonNormal = normal;
         ButtonId = buttonId;
-        _RectButton = new Rect();
+        _RectButton = new Rect(Scale.SetX(x), Scale.SetY(y), Scale.SetX(_ButtonNormal.width), Scale.SetY(_ButtonNormal.height));
     }
 
     public GuiButton(Texture2D normal, Rect rect, int buttonId)
@@ -136,7 +141,7 @@ public class GuiButton{
     {
         _ButtonNormal = normal;
         ButtonId = buttonId;
-        _RectButton = new Rect();
+        _RectButton = new Rect(Scale.SetX(x), Scale.SetY(y), Scale.SetX(width), Scale.SetY(height));
     }
     /// <summary>
     /// The given width and height override the texture's size; equal values keep the button square

@@ -6,10 +6,12 @@ namespace Tests
 {
     public class GuiButtonTests
     {
-        static int Press(float downX, float downY, float upX, float upY)
+        static int Press(float downX, float downY, float upX, float upY, bool fromTexture = false)
         {
             new GameRun();
-            GuiButton button = new GuiButton("GamePlay/Buttons/left", 100f, 100f, 7, false);
+            GuiButton button = fromTexture
+                ? new GuiButton(Resources.Load<Texture2D>("GamePlay/Buttons/left"), 100f, 100f, 70f, 70f, 7)
+                : new GuiButton("GamePlay/Buttons/left", 100f, 100f, 7, false);
             int fired = 0;
             button.ButtonPressedEvent += id => fired = id;
             Engine.AddTouch(downX, Screen.height - downY, TouchPhase.Began);
@@ -25,6 +27,7 @@ namespace Tests
         public void PressThatBeginsAndEndsInsideFiresItsId()
         {
             Assert.Equal(7, Press(130, 130, 140, 140));
+            Assert.Equal(7, Press(130, 130, 140, 140, true));
         }
 
         [Fact]
