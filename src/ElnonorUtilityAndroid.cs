@@ -80,8 +80,7 @@ public class ElnonorUtilityAndroid {
         // Returns "Not found" when there is no activity, and an empty string when any lookup
         // throws.
         string appName = "Not found";
-        AndroidJavaClass activityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activityContext = activityClass.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject activityContext = GetUnityActivity();
 
         if (activityContext != null)
         {
@@ -121,7 +120,7 @@ public class ElnonorUtilityAndroid {
     public static IEnumerator ShareAppUrlHandler()
     {
         string subject = "Game for You";
-        string body = "Hi! sharing you awesome game " + GetGameName() + ". https://market://details?id=" + GetPackageName();
+        string body = "Hi! sharing you awesome game " + GetGameName() + ". https://play.google.com/store/apps/details?id=" + GetPackageName();
         
         // Waiting for the end of frame lets the current frame finish before the Android share
         // sheet takes focus.

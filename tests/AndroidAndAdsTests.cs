@@ -56,7 +56,7 @@ namespace Tests
                 string app = run.Since(mark);
                 Assert.Contains("android.intent.extra.SUBJECT=Game for You", app);
                 Assert.Contains("android.intent.extra.TEXT=Hi! sharing you awesome game Colour Cat. "
-                    + "https://market://details?id=" + package, app);
+                    + "https://play.google.com/store/apps/details?id=" + package, app);
             }
             finally
             {
