@@ -530,7 +530,7 @@ public class CountingGamePlay : MonoBehaviour
                 if (_m_CAT_Talk_MrRat_FrameCounter >= _m_CAT_Talk_to_MrRAT_Texture.Length / 2)
                 {
 
-                    if (mMrRat_FLIP_Rect.x > Screen.width)
+                    if (mMrRat_FLIP_Rect.x < Screen.width)
                     {
                         mMrRat_FLIP_Rect.x += Scale.SetY(5f);
                         StartCoroutine("UpdateMrRatFrame", 0.04f);

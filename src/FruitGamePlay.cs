@@ -574,7 +574,7 @@ public class FruitGamePlay : MonoBehaviour
 				// In the second half of the talk frames the flipped rat walks off to the right.
 				if(_m_CAT_Talk_MrRat_FrameCounter >=_m_CAT_Talk_to_MrRAT_Texture.Length/2)
 				{
-					if(mMrRat_FLIP_Rect.x >Screen.width)
+					if(mMrRat_FLIP_Rect.x <Screen.width)
 					{
 						mMrRat_FLIP_Rect.x +=Scale.SetY(5);
 						StartCoroutine("UpdateMrRatFrame", 0.04f);
