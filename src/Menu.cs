@@ -271,8 +271,8 @@ public class Menu : MonoBehaviour
                         }
                     }
                 }
-                // Escape closes the rating prompt and restarts the music even when sound is
-                // disabled, unlike the check just above.
+                // Escape closes the rating prompt and restarts the music; Player.PlaySound itself
+                // keeps it off when sound is disabled.
                 if (Input.GetKeyDown(KeyCode.Escape))
                 {
                     GameModel._GameScene = GameModel.GameScene.Menu;
