@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Job 11: the in-house full-screen ad (AddFullFrame) against the ad server stand-in, which the
+    // The in-house full-screen ad (AddFullFrame) against the ad server stand-in, which the
     // game reaches through http_proxy. A fresh stand-in answers its ads in turn, one a request:
     // 0 "_elnonor" + PNG, 1 "_call" + PNG, 2 "_SMS" + GIF, 3 plain click + "mmittag" image, then 0 again.
     public class AdTests

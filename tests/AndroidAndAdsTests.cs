@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 12 (Google full-screen ad), 13 (full version, "AdsId") and 16 (Android helpers on the
-    // stand-in device).
+    // The Google full-screen ad, the full version ("AdsId") and the Android helpers on the
+    // stand-in device.
     public class AndroidAndAdsTests
     {
         const string Left = "tap 55 435", Right = "tap 745 435";
@@ -31,7 +31,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16_LessonAndGameShareSheetsCarrySubjectAndText()
+        public void LessonAndGameShareSheetsCarrySubjectAndText()
         {
             GameRun run = new GameRun().ToMenu().ToLesson(660, 155);
             string label = Device.AppLabel;
@@ -110,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_GoogleInterstitialAtRoundEndClosesBackIntoTheLessonAndReloads()
+        public void GoogleInterstitialAtRoundEndClosesBackIntoTheLessonAndReloads()
         {
             GameRun run = new GameRun();
             InitializeAddHandler._isAddRequestFromGoogle = true;
@@ -141,7 +141,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_FullVersionShowsNoBannersAndNoFullScreenAd()
+        public void FullVersionShowsNoBannersAndNoFullScreenAd()
         {
             GameRun run = new GameRun(adsId: "3");
             try

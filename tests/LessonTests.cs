@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 6 to 10 and 14: the four lessons, their side menu and the sounds. Lesson buttons on
+    // The four lessons, their side menu and the sounds. Lesson buttons on
     // 800x480: Left (55,435), Right (745,435), Repeat (400,435), More (758,103); the side menu,
     // once slid down: sound (758,152), Video (758,210), Mouse (758,268), Dance (758,326).
     public class LessonTests

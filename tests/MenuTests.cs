@@ -6,10 +6,11 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 1 to 5 and 15, from the start. Menu buttons on 800x480: Play (590,280), Store (391,432),
-    // Rate (477,432), Like (563,432), About (649,432), Help (735,432); rate-us Like (473,423),
-    // Suggestion (650,423); chooser: Alphabets (140,155), Counting (400,155), Colors (660,155),
-    // Fruits (140,355), Shapes (400,355), StoryAtoZ (660,355).
+    // The splash, the menu, the rate-us prompt, the chooser and the background scale, from the start.
+    // Menu buttons on 800x480: Play (590,280), Store (391,432), Rate (477,432), Like (563,432),
+    // About (649,432), Help (735,432); rate-us Like (473,423), Suggestion (650,423); chooser:
+    // Alphabets (140,155), Counting (400,155), Colors (660,155), Fruits (140,355), Shapes (400,355),
+    // StoryAtoZ (660,355).
     public class MenuTests
     {
         static readonly string NL = Environment.NewLine;
