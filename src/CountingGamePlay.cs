@@ -551,7 +551,7 @@ public class CountingGamePlay : MonoBehaviour
             }
             if (_mSoundCounter < 2 && audio.isPlaying)
             {
-                StartCoroutine("UpdateSantaStartingFrame", 0.04f);
+                StartCoroutine("UpdateBellSantaFrame", 0.04f);
             }
             else if (_mSoundCounter >= 2 && audio.isPlaying)
             {

@@ -106,6 +106,7 @@ namespace Tests
             GameRun run = Lesson(400, 155);
             Assert.Contains("GamePlay/CountingClass/title", run.Drawn);
             Assert.Contains("[audio] play starter (CountingClass)", run.Output);
+            Assert.DoesNotContain("[error] Coroutine", run.Output);
             run.Do(Right);
             Spoke(run, "number 1", "CountingClass", "Counting/1");
             Assert.Contains("GamePlay/CountingClass/NoFrames/1/1 (1)", run.Drawn);
