@@ -123,30 +123,30 @@ public class AddFullFrame : MonoBehaviour, GoogleCallBack
             if (_ScreenWidth < _ScreenHeight) // Portrait
             {
                 _TextureFrame = Resources.Load("Add/frameportrait", typeof(Texture2D)) as Texture2D;
-				float x = ScaleX(_TextureFrame.width);
-				float y=ScaleY(_TextureFrame.height);
-				_RectFrame = new Rect((float)(_ScreenWidth - x) / 2f, (float)((_ScreenHeight - y) / 2f), x,y);
+				float frameWidth = ScaleX(_TextureFrame.width);
+				float frameHeight=ScaleY(_TextureFrame.height);
+				_RectFrame = new Rect((_ScreenWidth - frameWidth) / 2f, (_ScreenHeight - frameHeight) / 2f, frameWidth,frameHeight);
 
 				float cx = _RectFrame.x + _RectFrame.width - mCloseButton.Width-ScaleX(7.0f);
 				float cy = _RectFrame.y + _RectFrame.height - mCloseButton.Height-ScaleY(7.0f);
                 mCloseButton.X = cx;
                 mCloseButton.Y = cy;
 
-				SetBannerSizeAndPosition(x-ScaleX(20.0f), y-ScaleY(112.0f), _RectFrame.x + ScaleX(10.0f), _RectFrame.y + ScaleY(10.0f));         
+				SetBannerSizeAndPosition(frameWidth-ScaleX(20.0f), frameHeight-ScaleY(112.0f), _RectFrame.x + ScaleX(10.0f), _RectFrame.y + ScaleY(10.0f));         
             }
             else //Landscape
             {
                 _TextureFrame = Resources.Load("Add/framelandscape", typeof(Texture2D)) as Texture2D;
-				float x=ScaleX(_TextureFrame.width)+ScaleX(80.0f);
-				float y=ScaleY(_TextureFrame.height)+ScaleY(100.0f);
-				_RectFrame = new Rect((float)(_ScreenWidth - x) / 2f, (float)((_ScreenHeight - y) / 2f), x,y);
+				float frameWidth=ScaleX(_TextureFrame.width)+ScaleX(80.0f);
+				float frameHeight=ScaleY(_TextureFrame.height)+ScaleY(100.0f);
+				_RectFrame = new Rect((_ScreenWidth - frameWidth) / 2f, (_ScreenHeight - frameHeight) / 2f, frameWidth,frameHeight);
 
 				float cx = _RectFrame.x + _RectFrame.width - mCloseButton.Width-ScaleX(7.0f);
 				float cy = _RectFrame.y+ScaleY(7.0f);
                 mCloseButton.X = cx;
                 mCloseButton.Y = cy;
 
-				SetBannerSizeAndPosition(x-ScaleX(112.0f), y-ScaleY(20.0f), _RectFrame.x + ScaleX(10.0f), _RectFrame.y + ScaleY(10.0f));
+				SetBannerSizeAndPosition(frameWidth-ScaleX(112.0f), frameHeight-ScaleY(20.0f), _RectFrame.x + ScaleX(10.0f), _RectFrame.y + ScaleY(10.0f));
             }
             mCloseButton.ButtonPressedEvent += ButtonCliked;
         }
@@ -459,7 +459,7 @@ public class AddFullFrame : MonoBehaviour, GoogleCallBack
             String url = "http://www.ads.example/adsserver/android/get_largebanner_android.aspx?";
             // _Requesting server for add  
             DateTime u = DateTime.Now;
-            long uepoch = (long)(u.Ticks / (long)10000);
+            long uepoch = u.Ticks / 10000;
             string time = "" + uepoch;
             url = url + "&packagename=" + WWW.EscapeURL(InitializeAddHandler.mPackageName) + "&id=" + WWW.EscapeURL(InitializeAddHandler.mBlockPageName)+ "&metadata=" + InitializeAddHandler.metadata + "&count=" + InitializeAddHandler.addFetchingCount++ + "&time=" + time + "&imei=" + InitializeAddHandler.IMEI + "&width=" + InitializeAddHandler.mScreenWidth + "&height=" + InitializeAddHandler.mScreenHeight + "&adsstatus=" + InitializeAddHandler.mBlockStatus + "&pos=" + InitializeAddHandler.mAddPosition + "&api=" + InitializeAddHandler.mAPiVersion + "&unity=1&clientid=" + InitializeAddHandler.mActiveClient + "&model=" + WWW.EscapeURL(InitializeAddHandler._DeviceModel) + "&os=" + WWW.EscapeURL(InitializeAddHandler._OperatingSystem) + "&aid=" + WWW.EscapeURL(InitializeAddHandler.mDeviceId) + "&orientation=p";
 

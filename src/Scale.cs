@@ -17,17 +17,14 @@ public class Scale : MonoBehaviour {
         // Maps an 800-wide design coordinate to pixels, e.g. x=400 on a 1280-wide screen gives
         // 50%, which is 640.
         float per = x * 100 / 800;
-        float p = (Screen.width * per) / 100;
-
-        return p;
+        return (Screen.width * per) / 100;
     }
     public static float SetY(float y)
     {
         // Maps a 480-high design coordinate, e.g. y=240 on a 720-high screen gives 360.
         float per = y * 100 / 480;
 
-        float p = (Screen.height * per) / 100;
-        return p;
+        return (Screen.height * per) / 100;
     }
     public static Vector2 SetHeightAndWidth(float w, float h)
     {
