@@ -761,12 +761,12 @@ public class ColorGamePlay : MonoBehaviour {
 					}
 				}else if(_mDanceButton.Y > m_BUTTONS_MAX_Y)
 				{
-					float _mOldValue = _mDanceButton.Y - m_BUTTONS_MAX_Y;
-					mSound_ON.Y		-= _mOldValue;
-					mSound_OFF.Y	-= _mOldValue;
-					_mVideoButton.Y		-= _mOldValue;
-					_mMouseButton.Y		-= _mOldValue;
-					_mDanceButton.Y	-= _mOldValue;
+					float difference = _mDanceButton.Y - m_BUTTONS_MAX_Y;
+					mSound_ON.Y		-= difference;
+					mSound_OFF.Y	-= difference;
+					_mVideoButton.Y		-= difference;
+					_mMouseButton.Y		-= difference;
+					_mDanceButton.Y	-= difference;
 					
 					if(mStripRect.y != -Scale.SetY(201f))
 					{
@@ -799,12 +799,12 @@ public class ColorGamePlay : MonoBehaviour {
 				}
 				else if(mSound_ON.Y < m_BUTTONS_MIN_Y)
 				{
-					float	_mOldValue = m_BUTTONS_MIN_Y - mSound_ON.Y;
-					mSound_ON.Y		+= _mOldValue;
-					mSound_OFF.Y	+= _mOldValue;
-					_mVideoButton.Y		+= _mOldValue;
-					_mMouseButton.Y		+= _mOldValue;
-					_mDanceButton.Y	+= _mOldValue;
+					float	difference = m_BUTTONS_MIN_Y - mSound_ON.Y;
+					mSound_ON.Y		+= difference;
+					mSound_OFF.Y	+= difference;
+					_mVideoButton.Y		+= difference;
+					_mMouseButton.Y		+= difference;
+					_mDanceButton.Y	+= difference;
 				}
 				
 				if(mIsButtonMovesDown == false && mSound_ON.Y == m_BUTTONS_MIN_Y)

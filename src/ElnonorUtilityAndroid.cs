@@ -89,10 +89,10 @@ public class ElnonorUtilityAndroid {
                 string packageName = GetPackageName();
 
                 AndroidJavaObject PackageManager = activityContext.Call<AndroidJavaObject>("getPackageManager");
-                AndroidJavaObject appInfo = PackageManager.Call<AndroidJavaObject>("getPackageInfo", packageName, 0);
-                AndroidJavaObject appName1 = appInfo.Get<AndroidJavaObject>("applicationInfo");
-                AndroidJavaObject appName2 = PackageManager.Call<AndroidJavaObject>("getApplicationLabel", appName1);
-                appName = appName2.Call<string>("toString");
+                AndroidJavaObject packageInfo = PackageManager.Call<AndroidJavaObject>("getPackageInfo", packageName, 0);
+                AndroidJavaObject applicationInfo = packageInfo.Get<AndroidJavaObject>("applicationInfo");
+                AndroidJavaObject appLabel = PackageManager.Call<AndroidJavaObject>("getApplicationLabel", applicationInfo);
+                appName = appLabel.Call<string>("toString");
 
             }
             catch (AndroidJavaException ajex)
